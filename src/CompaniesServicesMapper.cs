@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
+using System.Linq;
 using ExcelDataReader;
 
 namespace AlneDex.Database.Marketplace.Migration.ContractsFromExcel.Loading
@@ -16,7 +17,6 @@ namespace AlneDex.Database.Marketplace.Migration.ContractsFromExcel.Loading
         {
             var companies = new List<string>();
             var servicesByCompany = new Dictionary<string, List<string>>();
-            var servicesCount = 0;
 
             // A missing or unreadable workbook throws here, and Main reports it.
             using (var stream = File.Open(ConfigurationManager.AppSettings["MasterContractsFile"], FileMode.Open, FileAccess.Read))
@@ -42,10 +42,7 @@ namespace AlneDex.Database.Marketplace.Migration.ContractsFromExcel.Loading
                     }
 
                     if (!servicesByCompany[company].Contains(service))
-                    {
                         servicesByCompany[company].Add(service);
-                        servicesCount++;
-                    }
                 }
             }
 
@@ -56,7 +53,7 @@ namespace AlneDex.Database.Marketplace.Migration.ContractsFromExcel.Loading
                     writer.WriteLine(string.Format("    {0}", service));
             }
 
-            writer.WriteLine(string.Format("\n{0} companies, {1} services", companies.Count, servicesCount));
+            writer.WriteLine(string.Format("\n{0} companies, {1} services", companies.Count, servicesByCompany.Values.Sum(services => services.Count)));
         }
     }
 }

@@ -44,8 +44,8 @@ namespace AlneDex.Database.Marketplace.Migration.ContractsFromExcel.Loading
         /// </summary>
         public override void Close()
         {
-            foreach (var texWriters in Writers)
-                texWriters.Close();
+            foreach (var textWriter in Writers)
+                textWriter.Close();
         }
 
         /// <summary>
@@ -54,14 +54,14 @@ namespace AlneDex.Database.Marketplace.Migration.ContractsFromExcel.Loading
         /// </summary>
         public override void Flush()
         {
-            foreach (var texWriters in Writers)
-                texWriters.Flush();
+            foreach (var textWriter in Writers)
+                textWriter.Flush();
         }
 
         public override void Write(char[] buffer)
         {
-            foreach (var texWriters in Writers)
-                texWriters.Write(buffer);
+            foreach (var textWriter in Writers)
+                textWriter.Write(buffer);
         }
 
         /// <summary>
@@ -70,74 +70,74 @@ namespace AlneDex.Database.Marketplace.Migration.ContractsFromExcel.Loading
         /// </summary>
         public override void Write(char[] buffer, int index, int count)
         {
-            foreach (var texWriters in Writers)
-                texWriters.Write(buffer, index, count);
+            foreach (var textWriter in Writers)
+                textWriter.Write(buffer, index, count);
         }
 
         public override void Write(uint value)
         {
-            foreach (var texWriters in Writers)
-                texWriters.Write(value);
+            foreach (var textWriter in Writers)
+                textWriter.Write(value);
         }
 
         public override void Write(bool value)
         {
-            foreach (var texWriters in Writers)
-                texWriters.Write(value);
+            foreach (var textWriter in Writers)
+                textWriter.Write(value);
         }
 
         public override void Write(char value)
         {
-            foreach (var texWriters in Writers)
-                texWriters.Write(value);
+            foreach (var textWriter in Writers)
+                textWriter.Write(value);
         }
 
         public override void Write(ulong value)
         {
-            foreach (var texWriters in Writers)
-                texWriters.Write(value);
+            foreach (var textWriter in Writers)
+                textWriter.Write(value);
         }
 
         public override void Write(decimal value)
         {
-            foreach (var texWriters in Writers)
-                texWriters.Write(value);
+            foreach (var textWriter in Writers)
+                textWriter.Write(value);
         }
         
         public override void Write(string value)
         {
-            foreach (var texWriters in Writers)
-                texWriters.Write(value);
+            foreach (var textWriter in Writers)
+                textWriter.Write(value);
         }
 
         public override void Write(double value)
         {
-            foreach (var texWriters in Writers)
-                texWriters.Write(value);
+            foreach (var textWriter in Writers)
+                textWriter.Write(value);
         }
 
         public override void Write(float value)
         {
-            foreach (var texWriters in Writers)
-                texWriters.Write(value);
+            foreach (var textWriter in Writers)
+                textWriter.Write(value);
         }
 
         public override void Write(int value)
         {
-            foreach (var texWriters in Writers)
-                texWriters.Write(value);
+            foreach (var textWriter in Writers)
+                textWriter.Write(value);
         }
 
         public override void Write(long value)
         {
-            foreach (var texWriters in Writers)
-                texWriters.Write(value);
+            foreach (var textWriter in Writers)
+                textWriter.Write(value);
         }
 
         public override void Write(object value)
         {
-            foreach (var texWriters in Writers)
-                texWriters.Write(value);
+            foreach (var textWriter in Writers)
+                textWriter.Write(value);
         }
 
         /// <summary>
@@ -146,26 +146,26 @@ namespace AlneDex.Database.Marketplace.Migration.ContractsFromExcel.Loading
         /// </summary>
         public override void Write(string format, params object[] arg)
         {
-            foreach (var texWriters in Writers)
-                texWriters.Write(format, arg);
+            foreach (var textWriter in Writers)
+                textWriter.Write(format, arg);
         }
 
         public override void Write(string format, object arg0)
         {
-            foreach (var texWriters in Writers)
-                texWriters.Write(format, arg0);
+            foreach (var textWriter in Writers)
+                textWriter.Write(format, arg0);
         }
 
         public override void Write(string format, object arg0, object arg1)
         {
-            foreach (var texWriters in Writers)
-                texWriters.Write(format, arg0, arg1);
+            foreach (var textWriter in Writers)
+                textWriter.Write(format, arg0, arg1);
         }
 
         public override void Write(string format, object arg0, object arg1, object arg2)
         {
-            foreach (var texWriters in Writers)
-                texWriters.Write(format, arg0, arg1, arg2);
+            foreach (var textWriter in Writers)
+                textWriter.Write(format, arg0, arg1, arg2);
         }
 
         /// <summary>
@@ -174,110 +174,110 @@ namespace AlneDex.Database.Marketplace.Migration.ContractsFromExcel.Loading
         /// </summary>
         public override void WriteLine(char[] buffer)
         {
-            foreach (var texWriters in Writers)
-                texWriters.WriteLine(buffer);
+            foreach (var textWriter in Writers)
+                textWriter.WriteLine(buffer);
         }
 
         public override void WriteLine(char[] buffer, int index, int count)
         {
-            foreach (var texWriters in Writers)
-                texWriters.WriteLine(buffer, index, count);
+            foreach (var textWriter in Writers)
+                textWriter.WriteLine(buffer, index, count);
         }
 
         public override void WriteLine(uint value)
         {
-            foreach (var texWriters in Writers)
-                texWriters.WriteLine(value);
+            foreach (var textWriter in Writers)
+                textWriter.WriteLine(value);
         }
 
         public override void WriteLine(bool value)
         {
-            foreach (var texWriters in Writers)
-                texWriters.WriteLine(value);
+            foreach (var textWriter in Writers)
+                textWriter.WriteLine(value);
         }
 
         public override void WriteLine(char value)
         {
-            foreach (var texWriters in Writers)
-                texWriters.WriteLine(value);
+            foreach (var textWriter in Writers)
+                textWriter.WriteLine(value);
         }
 
         public override void WriteLine(ulong value)
         {
-            foreach (var texWriters in Writers)
-                texWriters.WriteLine(value);
+            foreach (var textWriter in Writers)
+                textWriter.WriteLine(value);
         }
 
         public override void WriteLine(decimal value)
         {
-            foreach (var texWriters in Writers)
-                texWriters.WriteLine(value);
+            foreach (var textWriter in Writers)
+                textWriter.WriteLine(value);
         }
 
         public override void WriteLine(string value)
         {
-            foreach (var texWriters in Writers)
-                texWriters.WriteLine(value);
+            foreach (var textWriter in Writers)
+                textWriter.WriteLine(value);
         }
 
         public override void WriteLine()
         {
-            foreach (var texWriters in Writers)
-                texWriters.WriteLine();
+            foreach (var textWriter in Writers)
+                textWriter.WriteLine();
         }
 
         public override void WriteLine(double value)
         {
-            foreach (var texWriters in Writers)
-                texWriters.WriteLine(value);
+            foreach (var textWriter in Writers)
+                textWriter.WriteLine(value);
         }
 
         public override void WriteLine(float value)
         {
-            foreach (var texWriters in Writers)
-                texWriters.WriteLine(value);
+            foreach (var textWriter in Writers)
+                textWriter.WriteLine(value);
         }
 
         public override void WriteLine(int value)
         {
-            foreach (var texWriters in Writers)
-                texWriters.WriteLine(value);
+            foreach (var textWriter in Writers)
+                textWriter.WriteLine(value);
         }
 
         public override void WriteLine(long value)
         {
-            foreach (var texWriters in Writers)
-                texWriters.WriteLine(value);
+            foreach (var textWriter in Writers)
+                textWriter.WriteLine(value);
         }
 
         public override void WriteLine(object value)
         {
-            foreach (var texWriters in Writers)
-                texWriters.WriteLine(value);
+            foreach (var textWriter in Writers)
+                textWriter.WriteLine(value);
         }
 
         public override void WriteLine(string format, params object[] arg)
         {
-            foreach (var texWriters in Writers)
-                texWriters.WriteLine(format, arg);
+            foreach (var textWriter in Writers)
+                textWriter.WriteLine(format, arg);
         }
 
         public override void WriteLine(string format, object arg0)
         {
-            foreach (var texWriters in Writers)
-                texWriters.WriteLine(format, arg0);
+            foreach (var textWriter in Writers)
+                textWriter.WriteLine(format, arg0);
         }
 
         public override void WriteLine(string format, object arg0, object arg1)
         {
-            foreach (var texWriters in Writers)
-                texWriters.WriteLine(format, arg0, arg1);
+            foreach (var textWriter in Writers)
+                textWriter.WriteLine(format, arg0, arg1);
         }
 
         public override void WriteLine(string format, object arg0, object arg1, object arg2)
         {
-            foreach (var texWriters in Writers)
-                texWriters.WriteLine(format, arg0, arg1, arg2);
+            foreach (var textWriter in Writers)
+                textWriter.WriteLine(format, arg0, arg1, arg2);
         }
 
         #endregion
